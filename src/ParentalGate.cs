@@ -1,0 +1,87 @@
+using System;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ParentalGate : MonoBehaviour {
+	public GameObject charSwitchButton;
+	public parentalAnswerButton answer1;
+	public parentalAnswerButton answer2;
+	public parentalAnswerButton answer3;
+
+	public Text firstnumber;
+	public Text secondnumber;
+	public Text sum;
+	public Text operatorSymbol;
+
+	public Action currentCallback;
+
+	private int currentAnswer;
+
+	void Start () {
+
+		
+	}
+
+	void OnEnable() {
+		if (charSwitchButton != null) {
+			charSwitchButton.SetActive(false);
+		}
+	}
+	void OnDisable() {
+		if (charSwitchButton != null) {
+			charSwitchButton.SetActive(true);
+		}
+	}
+
+	public void generateQuestion () {
+		
+		int one = UnityEngine.Random.Range(23,69);
+		int two = UnityEngine.Random.Range(3,19);
+		if (UnityEngine.Random.value > 0.5f) {
+			operatorSymbol.text = "+";
+			currentAnswer = one + two;
+		} else {
+			operatorSymbol.text = "-";
+			currentAnswer = one - two;
+		}
+
+		firstnumber.text = one + "";
+		secondnumber.text = two + "";
+
+		sum.text = "?";
+		//Random the positioning of the correct answer.
+		int temprandom = UnityEngine.Random.Range(1, 4);
+		switch (temprandom) {
+			case 1: 
+				answer1.setAnswer(currentAnswer);
+				answer2.setAnswer(currentAnswer + 1);
+				answer3.setAnswer(currentAnswer + 2);
+				break;
+			case 2: 
+				answer1.setAnswer(currentAnswer + 1);
+				answer2.setAnswer(currentAnswer);
+				answer3.setAnswer(currentAnswer + 2);
+				break;
+			case 3: 
+				answer1.setAnswer(currentAnswer + 1);
+				answer2.setAnswer(currentAnswer + 2);
+				answer3.setAnswer(currentAnswer);
+				break;
+
+
+		}
+	}
+
+	public void answerQuestion (int _answer) {
+		if (_answer == currentAnswer) {
+			currentCallback();
+			this.gameObject.SetActive(false);
+		} else {
+			generateQuestion();
+		}
+	}
+
+	void Update () {
+		
+	}
+}
