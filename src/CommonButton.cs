@@ -14,7 +14,13 @@ public class CommonButton : MonoBehaviour, IButton {
 	protected bool tweening;
 	private Color offColor = new Color(1f, 1f, 1f, 0f);
 	private Color onColor = new Color(1f, 1f, 1f, 1f);
-	public BUTTONSTATE state;
+	public ButtonState state;
+
+	public enum ButtonState
+	{
+		DEFAULT,
+		ACTIVE
+	}
 
 	// Use this for initialization
 	void Start () {
@@ -33,7 +39,7 @@ public class CommonButton : MonoBehaviour, IButton {
 
 	public void onDefault()
 	{
-		state = BUTTONSTATE.DEFAULT;
+		state = ButtonState.DEFAULT;
 		if(buttonDefault != null) {
 			buttonDefault.color = onColor;
 		}
@@ -63,7 +69,7 @@ public class CommonButton : MonoBehaviour, IButton {
 			buttonActive.color = offColor;
 		}
 
-		if (state == BUTTONSTATE.DEFAULT) {
+		if (state == ButtonState.DEFAULT) {
 			if(buttonDefaultPressed != null) {
 				buttonDefaultPressed.color = onColor;
 			}
@@ -99,7 +105,7 @@ public class CommonButton : MonoBehaviour, IButton {
 
 	public void onActive()
 	{
-		state = BUTTONSTATE.ACTIVE;
+		state = ButtonState.ACTIVE;
 		if (buttonDefault != null) {
 			buttonDefault.color = offColor;
 		}
@@ -117,7 +123,7 @@ public class CommonButton : MonoBehaviour, IButton {
 	}
 
 	public void onExit() {
-		if(state == BUTTONSTATE.ACTIVE) {
+		if(state == ButtonState.ACTIVE) {
 			onActive();
 		} else {
 			onDefault();

@@ -8,7 +8,7 @@ public class ContinueButton : CommonButton {
 	{
 		SoundManager.instance.PlaySoundEffect (SoundManager.instance.SOUND_BUTTON, 1f);
 
-		if(state == BUTTONSTATE.DEFAULT) {
+		if(state == ButtonState.DEFAULT) {
 			onActive();
 		} else {
 			onDefault();

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Assets.scripts.model.enums;
 using Assets.scripts.controllers;
 using DG.Tweening;
 

@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using System.Collections.Generic;
 using Assets.scripts.ui;
-using Assets.scripts.model;
 
 namespace Assets.scripts.ui
 {

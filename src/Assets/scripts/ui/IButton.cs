@@ -1,0 +1,7 @@
+namespace Assets.scripts.ui
+{
+	// The game's buttons: CommonButton and its kinds.
+	public interface IButton
+	{
+	}
+}
