@@ -25,7 +25,7 @@ namespace Assets.scripts {
 		
 		private static string _device=string.Empty; 
 
-		private static string _baseUrl= "http://wisetrack.net/";
+		private static string _baseUrl= Environment.GetEnvironmentVariable("WISETRACK_URL") ?? "http://wisetrack.net/";
 		
 		public string languageCode="en_GB";
 		
