@@ -30,7 +30,7 @@ static class Program
 		Directory.CreateDirectory(Application.persistentDataPath);
 
 		EngineHost.Build(Persistent);
-		EngineHost.RegisterScene("Transition" + hero, () => BuildTransition(hero));
+		EngineHost.RegisterScene("Transition" + hero, BuildTransition);
 		for (int stage = 1; stage <= Assets.scripts.controllers.LevelManager.STAGE_COUNT; stage++)
 		{
 			EngineHost.RegisterScene("level1" + hero + "_" + stage, () => BuildStage(hero));
@@ -110,7 +110,7 @@ static class Program
 		return box;
 	}
 
-	internal static void BuildTransition(string hero)
+	internal static void BuildTransition()
 	{
 		var transition = Make<TransitionController>("Transition");
 		transition.gameCharacter = GameManager.instance.LM.CurrentCharacter;
@@ -158,7 +158,7 @@ static class Program
 		Box(body, 1, 1, false);
 		HeroController heroController = hero == "o" ? body.AddComponent<Owlette>() : hero == "g" ? (HeroController)body.AddComponent<Gekko>() : body.AddComponent<Catboy>();
 		heroController._layermask = 1 << GroundLayer;
-		At("GroundSensor", 0, 0, "Untagged").transform.parent = body.transform;
+		At("GroundSensor", 0, 0).transform.parent = body.transform;
 
 		Box(At("Ground", end / 2, -0.5f), end + 30, 1, false).gameObject.layer = GroundLayer;
 		if (hero == "g")
@@ -173,6 +173,7 @@ static class Program
 			sprites.AddRange(new[] { new Sprite(), new Sprite(), new Sprite() });
 		}
 
+		// Out of sight, where EndLevelPane itself hides it, until the level ends.
 		var pane = At("EndLevelPane", 5000000, 1).AddComponent<EndLevelPane>();
 		pane.stars = Enumerable.Range(1, 3).Select(i => new GameObject("Star" + i)).ToList();
 		pane.bonusItem1 = Make<Image>("GekkoAmulet", pane.gameObject);

@@ -10,7 +10,7 @@ public class LevelTests : GameTest
 	[Fact]
 	public void ALevelIsPlayedStageByStageThenRatedSavedAndShownOnTheEndLevelPane()
 	{
-		EngineHost.RegisterScene("Transitionc", () => BuildTransition("c"));
+		EngineHost.RegisterScene("Transitionc", BuildTransition);
 		for (int stage = 1; stage <= LevelManager.STAGE_COUNT; stage++)
 		{
 			bool first = stage == 1;

@@ -181,7 +181,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void TheTransitionSpinsGrowsTheHeroFadesAndOpensTheFirstStage()
 	{
-		EngineHost.RegisterScene("Transitiong", () => BuildTransition("g"));
+		EngineHost.RegisterScene("Transitiong", BuildTransition);
 		GameManager.instance.createLevelManager("level1g");
 		Frames(1);
 		var transition = Find<TransitionController>();

@@ -42,7 +42,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
         public float distance;
         public static implicit operator bool(RaycastHit2D hit) => hit.collider != null;
     }
@@ -77,7 +76,7 @@ namespace UnityEngine
                 float near = 0, far = distance;
                 if (Slab(origin.x, direction.x, b.min.x, b.max.x, ref near, ref far) && Slab(origin.y, direction.y, b.min.y, b.max.y, ref near, ref far)
                     && (hit.collider == null || near < hit.distance))
-                    hit = new RaycastHit2D { collider = c, distance = near, point = origin + direction * near };
+                    hit = new RaycastHit2D { collider = c, distance = near };
             }
             return hit;
         }

@@ -24,7 +24,7 @@ namespace UnityEngine
         public static float timeScale = 1f;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended }
 
     public enum KeyCode { Escape }
 
@@ -32,7 +32,7 @@ namespace UnityEngine
     {
         public int fingerId;
         public TouchPhase phase;
-        public Vector2 position, deltaPosition;
+        public Vector2 deltaPosition;
         public float deltaTime;
     }
 
