@@ -49,22 +49,26 @@ public class ParentalGate : MonoBehaviour {
 		secondnumber.text = two + "";
 
 		sum.text = "?";
+		//Random the rank of the correct answer among three numbers in a row, so it is not always the smallest.
+		int rank = UnityEngine.Random.Range(0, 3);
+		int wrong1 = currentAnswer - rank + (rank + 1) % 3;
+		int wrong2 = currentAnswer - rank + (rank + 2) % 3;
 		//Random the positioning of the correct answer.
 		int temprandom = UnityEngine.Random.Range(1, 4);
 		switch (temprandom) {
 			case 1: 
 				answer1.setAnswer(currentAnswer);
-				answer2.setAnswer(currentAnswer + 1);
-				answer3.setAnswer(currentAnswer + 2);
+				answer2.setAnswer(wrong1);
+				answer3.setAnswer(wrong2);
 				break;
 			case 2: 
-				answer1.setAnswer(currentAnswer + 1);
+				answer1.setAnswer(wrong1);
 				answer2.setAnswer(currentAnswer);
-				answer3.setAnswer(currentAnswer + 2);
+				answer3.setAnswer(wrong2);
 				break;
 			case 3: 
-				answer1.setAnswer(currentAnswer + 1);
-				answer2.setAnswer(currentAnswer + 2);
+				answer1.setAnswer(wrong1);
+				answer2.setAnswer(wrong2);
 				answer3.setAnswer(currentAnswer);
 				break;
 

@@ -114,6 +114,12 @@ public class UiTests : GameTest
 		});
 		privacy.onClick();
 		Assert.True(gate.gameObject.activeSelf);
+		// The right answer is not always the smallest of the three offered.
+		Assert.Contains(Enumerable.Range(0, 30), _ =>
+		{
+			gate.generateQuestion();
+			return Pick(true) != answers.OrderBy(x => int.Parse(x.GetComponent<Text>().text)).First();
+		});
 		parentalAnswerButton Pick(bool right)
 		{
 			int a = int.Parse(gate.firstnumber.text), b = int.Parse(gate.secondnumber.text);
