@@ -63,7 +63,7 @@ public class BackgroundGroupScroller : MonoBehaviour {
             }
             else
             {                
-                _tileHistory.Add(Tiles[UnityEngine.Random.Range(0, Tiles.Length - 1)]);
+                _tileHistory.Add(Tiles[UnityEngine.Random.Range(0, Tiles.Length)]);
             }
             //Assign Tile Sprites
             if (i < transform.childCount)
@@ -153,7 +153,7 @@ public class BackgroundGroupScroller : MonoBehaviour {
             sprite = _tileHistory[id];
         }else
         {            
-            sprite = Tiles[UnityEngine.Random.Range(0, Tiles.Length - 1)];
+            sprite = Tiles[UnityEngine.Random.Range(0, Tiles.Length)];
             _tileHistory.Add(sprite);
         }
 

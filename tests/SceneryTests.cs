@@ -14,6 +14,7 @@ public class SceneryTests : GameTest
 		GameObject layer = null, chase = null, parallax = null, tutorial = null;
 		TrailRenderer trail = null;
 		CharacterDetector detector = null;
+		BackgroundGroupScroller row = null;
 		var hero = Stage<Catboy>("level1c", 100, () =>
 		{
 			At("Sky", 0, 0).AddComponent<BackgroundColour>().Colour = BackgroundColour.Colours.DUSK;
@@ -27,6 +28,10 @@ public class SceneryTests : GameTest
 			var cloud = Make<SpriteRenderer>("Cloud").gameObject;
 			cloud.SetActive(false);
 			layer.AddComponent<BackgroundClouds>().CloudsDusk = new[] { cloud };
+			row = At("Row", 0, 0).AddComponent<BackgroundGroupScroller>();
+			row.Tiles = new[] { new Sprite(), new Sprite() };
+			row.TileSize = 1;
+			for (int i = 0; i < 30; i++) Make<SpriteRenderer>("Tile", row.gameObject).transform.localPosition = new Vector3(i, 0, 0);
 			chase = At("Chase", 3, 2);
 			chase.AddComponent<BackgroundCameraChase>();
 			parallax = At("Parallax", 0, 0);
@@ -51,6 +56,8 @@ public class SceneryTests : GameTest
 		Assert.NotEmpty(clouds);
 		Assert.All(clouds, c => Assert.Equal(-1, c.GetComponent<SpriteRenderer>().sortingOrder));
 		Assert.Equal("Hero", trail.sortingLayerName);
+		// Every tile sprite is drawn, the last one too.
+		Assert.Contains(Enumerable.Range(0, 30), i => row.transform.GetChild(i).GetComponent<SpriteRenderer>().sprite == row.Tiles[1]);
 		float cameraStart = camera.transform.position.x, layerStart = layer.transform.position.x;
 		Vector3 chaseOffset = chase.transform.position - camera.transform.position;
 
