@@ -43,9 +43,12 @@ public class GameController : MonoBehaviour
     {
         SoundManager.instance.PlayBackgroundGameLoop(true);
 
-        string lvl = GameManager.instance.LM.ID;
-        lvl=lvl.Remove(lvl.Length - 1);
-        GameManager.instance.GA.LogScreen("Game" + lvl + GameManager.userSelectedCharacter);
+        if (GameManager.instance.LM != null)
+        {
+            string lvl = GameManager.instance.LM.ID;
+            lvl=lvl.Remove(lvl.Length - 1);
+            GameManager.instance.GA.LogScreen("Game" + lvl + GameManager.userSelectedCharacter);
+        }
        
         _hero = GameObject.FindGameObjectWithTag("Hero").GetComponent<HeroController>();
        

@@ -42,6 +42,13 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void AStageStartedWithNoLevelManagerIsStillPlayedToItsEnd()
+	{
+		EngineHost.Build(() => Program.Stage("c", 20));
+		Until(() => output.ToString().Contains("Stars Earned"));
+	}
+
+	[Fact]
 	public void StarsFollowTheShareOfCoinsAndTheBestOfEveryPlayIsKept()
 	{
 		var level = new LevelManager("level2o");
