@@ -34,7 +34,7 @@ public class CheckpointManager
                 lastCheckpointId = ctr;
             }else if(lastCheckpoint)
             {
-                lastCheckpointId = ctr;
+                lastCheckpointId = ctr - 1;
                 
                 if (WiseTrack.instance != null && GameManager.instance.LM!=null)
                 {
