@@ -42,13 +42,13 @@ public class ProjectileSpawner : MonoBehaviour
                 SpawnProjectile();
                 _nextSpawn = SpawnTime;
             }
+        }
 
-            foreach (GameObject obj in _pool.GetPooledObjects())
+        foreach (GameObject obj in _pool.GetPooledObjects())
+        {
+            if (obj.activeInHierarchy && !_allowSpawns)
             {
-                if (obj.activeInHierarchy && !_allowSpawns)
-                {
-                    obj.SetActive(false);
-                }
+                obj.SetActive(false);
             }
         }
     }
