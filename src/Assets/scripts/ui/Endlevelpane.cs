@@ -90,7 +90,7 @@ namespace Assets.scripts.ui {
 			WiseTrack.instance.track (_levelData.ID + "_Complete_stars_" + _levelData.StarRatingLast);
 			WiseTrack.instance.track (_levelData.ID + "_Complete_Amulets_" + amulets);
 			GameManager.instance.GA.LogEvent ("level", "end", _levelData.ID + "_Complete_stars_" + _levelData.StarRatingLast, (long)(_levelData.StarRatingLast));
-			GameManager.instance.GA.LogEvent ("level", "end", "_Complete_Amulets_" + amulets, (long)(amulets));
+			GameManager.instance.GA.LogEvent ("level", "end", _levelData.ID + "_Complete_Amulets_" + amulets, (long)(amulets));
 			GameManager.instance.GA.LogScreen ("EndLevel" + GameManager.userSelectedCharacter);
 		}
 
