@@ -37,14 +37,14 @@ public class BackgroundClouds : MonoBehaviour {
         // random height and a uniform scale of 0.5 to 0.8.
         while (xPosition < endPoint){
 
-            var cloudOjbect = Instantiate(cloudPrefabs[Random.Range(0,cloudPrefabs.Length)]) as GameObject;
-            cloudOjbect.transform.position = new Vector3(xPosition, Random.Range(MinHeight, MaxHeight), transform.position.z);
-            cloudOjbect.transform.parent = parentContainer;
+            var cloudObject = Instantiate(cloudPrefabs[Random.Range(0,cloudPrefabs.Length)]) as GameObject;
+            cloudObject.transform.position = new Vector3(xPosition, Random.Range(MinHeight, MaxHeight), transform.position.z);
+            cloudObject.transform.parent = parentContainer;
 
             float scaleMultiplier = Random.Range(0.5f,0.8f);
-            cloudOjbect.transform.localScale = new Vector3(scaleMultiplier, scaleMultiplier, scaleMultiplier);
+            cloudObject.transform.localScale = new Vector3(scaleMultiplier, scaleMultiplier, scaleMultiplier);
 
-            var spriteRenderer = cloudOjbect.GetComponent<SpriteRenderer>();        
+            var spriteRenderer = cloudObject.GetComponent<SpriteRenderer>();        
             spriteRenderer.sortingLayerName = sortingLayerName; 
             // Order -1 draws the clouds behind tiles of the same sorting layer that use order 0 or
             // above.

@@ -20,7 +20,7 @@ public class BackgroundGroupScroller : MonoBehaviour {
     public float TileSize = 11.7f;         // -> Defines the size of each individual tile    
 
     private Transform _target;
-    private Vector3 _lastKnowPosition;
+    private Vector3 _lastKnownPosition;
     private Vector3 _nextPosition;
     private Transform[] _tileObjects;
     private SpriteRenderer[] _tileSprites;
@@ -33,7 +33,7 @@ public class BackgroundGroupScroller : MonoBehaviour {
     private bool _endTileDropped = false;    
     void Start () {
         _target = Camera.main.transform;
-        _lastKnowPosition = _target.position;    // -> Defining _LastKnownPosition        
+        _lastKnownPosition = _target.position;    // -> Defining _lastKnownPosition        
         _nextPosition = transform.position;
         
         _endPosition = (Vector2)GameObject.FindGameObjectWithTag("StageEndSensor").transform.position;
@@ -96,8 +96,8 @@ public class BackgroundGroupScroller : MonoBehaviour {
 	void LateUpdate () {
         // The layer shifts opposite to the camera's movement since the last frame, scaled by
         // ScrollOffset and VerticalOffset.
-        float parallaxScale = (_target.position.x - _lastKnowPosition.x) * ScrollOffset;
-        float verticalParallaxScale = (_target.position.y - _lastKnowPosition.y) * VerticalOffset; 
+        float parallaxScale = (_target.position.x - _lastKnownPosition.x) * ScrollOffset;
+        float verticalParallaxScale = (_target.position.y - _lastKnownPosition.y) * VerticalOffset; 
         var nextPosition = new Vector3(transform.position.x - parallaxScale, transform.position.y - verticalParallaxScale, transform.position.z);
         transform.position = nextPosition;
 
@@ -136,7 +136,7 @@ public class BackgroundGroupScroller : MonoBehaviour {
             tile.localPosition = (Vector3)tilePotentialShiftPosition;
         }
 
-        _lastKnowPosition = _target.position;        
+        _lastKnownPosition = _target.position;        
     }
 
     void updateTileTexture(SpriteRenderer renderer, float tileposition)

@@ -9,7 +9,7 @@ public static class EventManager
 	public static event GameAction OnCoinCollected;
 	public static event GameAction OnPowerUpCollected;
 	public static event GameAction OnHealthCollected;
-	public static event GameAction OnBousItemCollected;
+	public static event GameAction OnBonusItemCollected;
 	public static event GameAction OnHazardCollected;
 	public static event GameAction OnHeroDead;
 	public static event GameAction OnStageComplete;
@@ -29,7 +29,7 @@ public static class EventManager
 				action = OnHealthCollected;
 				break;
 			case GameEvent.BONUS_COLLECTED:
-				action = OnBousItemCollected;
+				action = OnBonusItemCollected;
 				break;
 			case GameEvent.HAZARD_COLLECTED:
 				action = OnHazardCollected;

@@ -123,7 +123,7 @@ public class GameController : MonoBehaviour
         EventManager.OnHeroDead += handleHeroDead;
         EventManager.OnHealthCollected += handleHealthCollected;
         EventManager.OnStageComplete += handleStageEnd;
-        EventManager.OnBousItemCollected += handleBonusCollected;
+        EventManager.OnBonusItemCollected += handleBonusCollected;
         EventManager.OnHazardCollected += handleHazardCollected;
         EventManager.OnPowerUpCollected += handlePowerupCollected;
     }
@@ -133,7 +133,7 @@ public class GameController : MonoBehaviour
         EventManager.OnHeroDead -= handleHeroDead;
         EventManager.OnHealthCollected -= handleHealthCollected;
         EventManager.OnStageComplete -= handleStageEnd;
-        EventManager.OnBousItemCollected -= handleBonusCollected;
+        EventManager.OnBonusItemCollected -= handleBonusCollected;
         EventManager.OnHazardCollected -= handleHazardCollected;
         EventManager.OnPowerUpCollected -= handlePowerupCollected;
     }

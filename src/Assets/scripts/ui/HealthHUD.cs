@@ -8,7 +8,7 @@ namespace Assets.scripts.ui {
 		public List<Sprite> catboyHealthHud = new List<Sprite>();
 		public List<Sprite> geckoHealthHud = new List<Sprite>();
 		public List<Sprite> owletHealthHud = new List<Sprite>();
-		private List<Sprite> HUdImages;
+		private List<Sprite> hudImages;
 
 		private int maxHealth;
 		void Start () {
@@ -16,27 +16,27 @@ namespace Assets.scripts.ui {
 			if (GameManager.instance.LM != null) {
 			switch (GameManager.instance.LM.CurrentCharacter) {
 			case GameCharacter.CATBOY:
-				HUdImages = catboyHealthHud;
+				hudImages = catboyHealthHud;
 				break;
 			case GameCharacter.OWLET:
-				HUdImages = owletHealthHud;
+				hudImages = owletHealthHud;
 				break;
 			case GameCharacter.GECKO:
-				HUdImages = geckoHealthHud;
+				hudImages = geckoHealthHud;
 				break;
 				}
 			} else {
-				HUdImages = catboyHealthHud;
+				hudImages = catboyHealthHud;
 			}
 
-			maxHealth = HUdImages.Count;
+			maxHealth = hudImages.Count;
 			updateHUD (maxHealth);
 		}
 
 		public void updateHUD (int _health){
 			int usedHealth = _health;
 			usedHealth = Mathf.Clamp(usedHealth, 1, maxHealth);
-			target.sprite = HUdImages[usedHealth-1];
+			target.sprite = hudImages[usedHealth-1];
 		}
 	}
 }
