@@ -49,29 +49,29 @@ public class Owlette : HeroController
 	void Update()
 	{
 		base.Update();
-		bool touchedUI = false;
+		bool touchedOutsideUI = false;
 		// detect touch position
 		if (_userHasControl && Input.touchCount > 0)
 		{
 			if (Input.GetTouch(0).phase != TouchPhase.Ended)
 			{
 
-				bool isPointer = false;
+				bool pointerOverUI = false;
 				for (int z = 0; z < (Input.touchCount); z++)
 				{
 					if (EventSystem.current.IsPointerOverGameObject(Input.GetTouch(z).fingerId))
 					{
-						isPointer = true;
+						pointerOverUI = true;
 					}
 				}
-				if (!isPointer)
+				if (!pointerOverUI)
 				{
-					touchedUI = true;
+					touchedOutsideUI = true;
 				}
 			}
 		}
 		// update velocities
-		if (touchedUI && _canRun)
+		if (touchedOutsideUI && _canRun)
 		{
 
 			if (!_userInputLastFrame)

@@ -54,8 +54,8 @@ public class ParentalGate : MonoBehaviour {
 		int wrong1 = currentAnswer - rank + (rank + 1) % 3;
 		int wrong2 = currentAnswer - rank + (rank + 2) % 3;
 		//Random the positioning of the correct answer.
-		int temprandom = UnityEngine.Random.Range(1, 4);
-		switch (temprandom) {
+		int answerPosition = UnityEngine.Random.Range(1, 4);
+		switch (answerPosition) {
 			case 1: 
 				answer1.setAnswer(currentAnswer);
 				answer2.setAnswer(wrong1);

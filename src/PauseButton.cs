@@ -49,9 +49,9 @@ using Assets.scripts;
 			}
 		}
          //Called when Unity is paused (= home button pressed).
-        void OnApplicationPause(bool _bool){
+        void OnApplicationPause(bool paused){
          
-             if(_bool){
+             if(paused){
 				//Paused
 
 				onActive();

@@ -205,8 +205,8 @@ namespace Assets.scripts {
 			// A missing key means no earlier visit, so both unique and daily views are sent.
 			// Otherwise a daily view is sent only when the stored timestamp falls on a different
 			// local calendar day.
-			var resetUnique = PlayerPrefs.HasKey("WiseTrackLastVisited");
-			if (!resetUnique) {
+			var visitedBefore = PlayerPrefs.HasKey("WiseTrackLastVisited");
+			if (!visitedBefore) {
 				_doTrack ("VIEW_UNIQUE");
 				_doTrack ("VIEW_DAILY");
 			} else {
