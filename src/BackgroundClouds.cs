@@ -37,7 +37,7 @@ public class BackgroundClouds : MonoBehaviour {
         // random height and a uniform scale of 0.5 to 0.8.
         while (xPosition < endPoint){
 
-            var cloudObject = Instantiate(cloudPrefabs[Random.Range(0,cloudPrefabs.Length)]) as GameObject;
+            var cloudObject = Instantiate(cloudPrefabs[Random.Range(0,cloudPrefabs.Length)]);
             cloudObject.transform.position = new Vector3(xPosition, Random.Range(MinHeight, MaxHeight), transform.position.z);
             cloudObject.transform.parent = parentContainer;
 

@@ -36,7 +36,7 @@ public class BackgroundGroupScroller : MonoBehaviour {
         _lastKnownPosition = _target.position;    // -> Defining _lastKnownPosition        
         _nextPosition = transform.position;
         
-        _endPosition = (Vector2)GameObject.FindGameObjectWithTag("StageEndSensor").transform.position;
+        _endPosition = GameObject.FindGameObjectWithTag("StageEndSensor").transform.position;
 
         _tileSprites = new SpriteRenderer[transform.childCount];
         _tileObjects = new Transform[transform.childCount];
@@ -133,7 +133,7 @@ public class BackgroundGroupScroller : MonoBehaviour {
 				//Replace Sprite
 				updateTileTexture(_tileSprites[i], tilePotentialShiftPosition.x);   
             }
-            tile.localPosition = (Vector3)tilePotentialShiftPosition;
+            tile.localPosition = tilePotentialShiftPosition;
         }
 
         _lastKnownPosition = _target.position;        

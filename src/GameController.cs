@@ -217,7 +217,7 @@ public class GameController : MonoBehaviour
         }
         else
         {
-            float collectedPercentage = (float)CoinManager.COINS_COLLECTED / (float)CoinManager.COINS_REGISTERED;
+            float collectedPercentage = (float)CoinManager.COINS_COLLECTED / CoinManager.COINS_REGISTERED;
 
             Debug.Log("CoinManager Available : " + CoinManager.COINS_REGISTERED);
             Debug.Log("CoinManager Collected : " + CoinManager.COINS_COLLECTED);

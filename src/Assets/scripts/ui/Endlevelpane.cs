@@ -84,13 +84,13 @@ namespace Assets.scripts.ui {
 			}
 
 			mySequence.Append (
-				DOTween.To(()=> animatedCount, x=> animatedCount = x, (int)_levelData.LevelScoreLast, 2).OnUpdate(tweenUpdate)
+				DOTween.To(()=> animatedCount, x=> animatedCount = x, _levelData.LevelScoreLast, 2).OnUpdate(tweenUpdate)
 			);
 			mySequence.OnComplete(delegate { tweening = false; });
 			WiseTrack.instance.track (_levelData.ID + "_Complete_stars_" + _levelData.StarRatingLast);
 			WiseTrack.instance.track (_levelData.ID + "_Complete_Amulets_" + amulets);
-			GameManager.instance.GA.LogEvent ("level", "end", _levelData.ID + "_Complete_stars_" + _levelData.StarRatingLast, (long)(_levelData.StarRatingLast));
-			GameManager.instance.GA.LogEvent ("level", "end", _levelData.ID + "_Complete_Amulets_" + amulets, (long)(amulets));
+			GameManager.instance.GA.LogEvent ("level", "end", _levelData.ID + "_Complete_stars_" + _levelData.StarRatingLast, _levelData.StarRatingLast);
+			GameManager.instance.GA.LogEvent ("level", "end", _levelData.ID + "_Complete_Amulets_" + amulets, amulets);
 			GameManager.instance.GA.LogScreen ("EndLevel" + GameManager.userSelectedCharacter);
 		}
 
