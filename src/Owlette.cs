@@ -41,9 +41,8 @@ public class Owlette : HeroController
 		}
 		// assign new velocity
 		_body.velocity = _targetVelocity;
-		float _multiplier = _body.velocity.y;
 		// rotation is proportional to the owlette's vertical velocity
-		transform.rotation = Quaternion.AngleAxis(_multiplier, Vector3.forward);
+		transform.rotation = Quaternion.AngleAxis(_body.velocity.y, Vector3.forward);
 	}
 
 	void Update()

@@ -35,8 +35,7 @@ public class ProjectileObject : MonoBehaviour
 
             if (transform.position.x < Camera.main.transform.position.x)
             {
-                Vector3 vector = new Vector3(transform.position.x, transform.position.y, transform.position.z);
-                Vector3 position = Camera.main.WorldToViewportPoint(vector);
+                Vector3 position = Camera.main.WorldToViewportPoint(transform.position);
 
                 if (position.x < -0.5)
                 {

@@ -298,9 +298,7 @@ namespace Assets.scripts {
 		
 		private static List<string> _load(string filepathname) {
 			if (File.Exists(filepathname)) {
-				var result = new List<string>(File.ReadAllLines(filepathname));
-				
-				return result;
+				return new List<string>(File.ReadAllLines(filepathname));
 			}
 			
 			return null;

@@ -34,8 +34,7 @@ namespace Assets.scripts.ui {
 		}
 
 		public void updateHUD (int _health){
-			int usedHealth = _health;
-			usedHealth = Mathf.Clamp(usedHealth, 1, maxHealth);
+			int usedHealth = Mathf.Clamp(_health, 1, maxHealth);
 			target.sprite = hudImages[usedHealth-1];
 		}
 	}
